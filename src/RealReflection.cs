@@ -32,9 +32,9 @@ public class RealReflection : MonoBehaviour {
 		if (!enabled) {
 			return;
 		}
-		UpdateCubemap(63);
 		// 512 / (4 - gfxPreset): preset 3 gives 512, preset 2 gives 256, preset 0 gives 128.
 		cubemapSize = 512 / (4 - GameSettings.gfxPreset);
+		UpdateCubemap(63);
 	}
 
 	public virtual void SwitchToStaticCubemaps() {

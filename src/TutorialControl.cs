@@ -20,7 +20,7 @@ public class TutorialControl : MonoBehaviour
 	public _stageAction[] stageAction1;
 	public _stageAction[] stageAction2;
 	
-	GameObject[] otherTutorials;
+	public GameObject[] otherTutorials;
 
 	// Use this for initialization
 	public void Start ()
