@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.InteropServices;
 using StbImageWriteSharp;
 
 namespace UnityEngine {
@@ -67,9 +68,7 @@ namespace UnityEngine {
 
 		internal void Fill(Color c) {
 			byte[] rgba = { (byte)(Mathf.Clamp(c.r, 0, 1) * 255), (byte)(Mathf.Clamp(c.g, 0, 1) * 255), (byte)(Mathf.Clamp(c.b, 0, 1) * 255), (byte)(Mathf.Clamp(c.a, 0, 1) * 255) };
-			for (int i = 0; i < pixels.Length; i++) {
-				pixels[i] = rgba[i % 4];
-			}
+			MemoryMarshal.Cast<byte, uint>(pixels.AsSpan()).Fill(BitConverter.ToUInt32(rgba));
 		}
 	}
 
