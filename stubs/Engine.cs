@@ -26,7 +26,7 @@ namespace UnityEngine {
 			}
 			GameObject go = o as GameObject;
 			if (go) {
-				foreach (Transform child in go.transform.Cast<Transform>().ToList()) {
+				foreach (Transform child in go.transform) {
 					DestroyImmediate(child.gameObject);
 				}
 				foreach (Component c in go.components.ToList()) {
@@ -146,11 +146,11 @@ namespace UnityEngine {
 		public bool enabled {
 			get { return on; }
 			set {
-				if (on && !value) {
-					on = false;
+				bool wasOn = on;
+				on = value;
+				if (wasOn && !value) {
 					Send("OnDisable");
 				}
-				on = value;
 			}
 		}
 	}
