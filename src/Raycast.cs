@@ -167,10 +167,10 @@ public class Raycast : MonoBehaviour {
 				if (mo) {
 					mo.mouseOver = true;
 				}
-				if (mo.canBeUnmount) {
+				if (mo && mo.canBeUnmount) {
 					GameScript.Get().FocusedOnMount(true);
 				}
-				if (UnityEngine.Input.GetMouseButton(0)) {
+				if (mo && UnityEngine.Input.GetMouseButton(0)) {
 					mo.Action();
 				}
 			} else {

@@ -83,7 +83,9 @@ public class RealReflection : MonoBehaviour {
 			}
 		}
 		// Once fallback is set, LateUpdate never recreates the camera or texture.
-		UnityEngine.Object.DestroyImmediate(cam);
+		if (cam) {
+			UnityEngine.Object.DestroyImmediate(cam.gameObject);
+		}
 		UnityEngine.Object.DestroyImmediate(rtex);
 	}
 
@@ -168,7 +170,9 @@ public class RealReflection : MonoBehaviour {
 	/// Re-enabling recreates both on the next LateUpdate, unless fallback is set.
 	/// </summary>
 	public virtual void OnDisable() {
-		UnityEngine.Object.DestroyImmediate(cam);
+		if (cam) {
+			UnityEngine.Object.DestroyImmediate(cam.gameObject);
+		}
 		UnityEngine.Object.DestroyImmediate(rtex);
 	}
 }

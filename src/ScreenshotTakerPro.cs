@@ -32,6 +32,7 @@ public class ScreenshotTakerPro : MonoBehaviour {
 			int j = 0;
 			for (int J = (cameras1 = cameras).Length; j < J; j++) {
 				RenderTexture rt = null;
+				RenderTexture ownTexture = cameras1[j].targetTexture;
 				if (_16x9) {
 					// RGB565 with a 24-bit depth buffer; it is detached and destroyed after
 					// reading.
@@ -50,7 +51,7 @@ public class ScreenshotTakerPro : MonoBehaviour {
 				if (_16x9) {
 					RenderTexture.active = null;
 				}
-				cameras1[j].targetTexture = null;
+				cameras1[j].targetTexture = ownTexture;
 				if (_16x9) {
 					UnityEngine.Object.Destroy(rt);
 				}

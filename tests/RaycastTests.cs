@@ -176,4 +176,14 @@ public class RaycastTests {
 		Engine.Step();
 		Assert.False(s.game.focusedOnMount);
 	}
+
+	[Fact]
+	public void ABoltColliderWithoutItsScriptIsPassedOver() {
+		UnityEngine.Object.Destroy(s.bolt);
+		s.game.mode = gameMode.PartUnMount;
+		Input.held.Add("mouse 0");
+		Engine.Step();
+		Input.held.Clear();
+		Assert.False(s.game.focusedOnMount);
+	}
 }
