@@ -45,12 +45,12 @@ public class Raycast : MonoBehaviour {
 		if (autoFocus) {
 			// Focus eases toward the hit distance, clamped to 1.2–100. With autoFocusTime 10 at 60
 			// fps, each frame closes about 17% of the gap.
-			if (!autoFocusMaxBlur && UnityEngine.Physics.Raycast(ray, out hit, (float)100)) {
+			if (!autoFocusMaxBlur && UnityEngine.Physics.Raycast(ray, out hit, 100f)) {
 				if (dofComponent) {
-					dofComponent.focalPoint = Mathf.Clamp(Mathf.Lerp(dofComponent.focalPoint, hit.distance, Time.deltaTime * autoFocusTime), 1.2f, (float)100);
+					dofComponent.focalPoint = Mathf.Clamp(Mathf.Lerp(dofComponent.focalPoint, hit.distance, Time.deltaTime * autoFocusTime), 1.2f, 100f);
 				}
 				if (dofComponentAlt) {
-					dofComponentAlt.focalPoint = Mathf.Clamp(Mathf.Lerp(dofComponentAlt.focalPoint, hit.distance, Time.deltaTime * autoFocusTime), 1.2f, (float)100);
+					dofComponentAlt.focalPoint = Mathf.Clamp(Mathf.Lerp(dofComponentAlt.focalPoint, hit.distance, Time.deltaTime * autoFocusTime), 1.2f, 100f);
 				}
 			}
 			// Max blur pulls focus toward 0.1 three times faster and skips the clamp.
@@ -73,7 +73,7 @@ public class Raycast : MonoBehaviour {
 		// the frame here.
 		if (GameScript.Get().allowIcons && (GameScript.Get().mode == gameMode.Garage || GameScript.Get().mode == gameMode.Interior || GameScript.Get().mode == gameMode.ChipTune) && !GameScript.Get().IsQuickMenuOn()) {
 			ray = new Ray(UnityEngine.Camera.main.transform.position, UnityEngine.Camera.main.transform.forward);
-			if (UnityEngine.Physics.Raycast(ray, out hit, (float)2, 1 << 11)) {
+			if (UnityEngine.Physics.Raycast(ray, out hit, 2f, 1 << 11)) {
 				// The IconScript is looked up on the parent of the hit collider.
 				IconScript ic = (IconScript)hit.collider.transform.parent.GetComponent(typeof(IconScript));
 				ic.mouseOver = true;
@@ -106,7 +106,7 @@ public class Raycast : MonoBehaviour {
 				}
 			} else {
 				// A miss clears the hover with id -1 and condition -1.
-				Inventory.Get().SetMouseOver(-1, (float)(-1), true);
+				Inventory.Get().SetMouseOver(-1, -1f, true);
 				GameScript.Get().SetPartMouseOver(null);
 			}
 		} else if (GameScript.Get().mode == gameMode.ExamineCondition && !GameScript.Get().IsQuickMenuOn() && !GameScript.Get().IsOrderMenuOn()) {
@@ -128,7 +128,7 @@ public class Raycast : MonoBehaviour {
 					}
 				}
 			} else {
-				Inventory.Get().SetMouseOver(-1, (float)(-1), true);
+				Inventory.Get().SetMouseOver(-1, -1f, true);
 				GameScript.Get().SetPartMouseOver(null);
 			}
 		} else if (GameScript.Get().mode == gameMode.PartSelectMount && !GameScript.Get().IsQuickMenuOn() && !GameScript.Get().IsOrderMenuOn()) {
@@ -155,7 +155,7 @@ public class Raycast : MonoBehaviour {
 					}
 				}
 			} else {
-				Inventory.Get().SetMouseOver(-1, (float)(-1), true);
+				Inventory.Get().SetMouseOver(-1, -1f, true);
 				GameScript.Get().SetPartMouseOver(null);
 			}
 		} else if ((GameScript.Get().mode == gameMode.PartUnMount || GameScript.Get().mode == gameMode.PartMount) && !GameScript.Get().IsQuickMenuOn()) {

@@ -34,7 +34,7 @@ public class RealReflectionSetCubeMap : MonoBehaviour {
 		if (obj.gameObject.renderer) {
 			Material[] materials;
 			for (int j = 0, J = (materials = obj.gameObject.renderer.materials).Length; j < J; j++) {
-				materials[j].SetTexture("_Cube", (Cubemap)cubemap);
+				materials[j].SetTexture("_Cube", cubemap);
 			}
 		}
 		IEnumerator e = UnityRuntimeServices.GetEnumerator(obj);
@@ -59,13 +59,13 @@ public class RealReflectionSetCubeMap : MonoBehaviour {
 					// Every direct child must have a renderer. The root's own materials are left
 					// unchanged here.
 					for (int j = 0, J = (materials = m_transform.renderer.materials).Length; j < J; j++) {
-						materials[j].SetTexture("_Cube", (Cubemap)cubemap);
+						materials[j].SetTexture("_Cube", cubemap);
 					}
 				}
 			} else {
 				Material[] materials;
 				for (int j = 0, J = (materials = renderer.materials).Length; j < J; j++) {
-					materials[j].SetTexture("_Cube", (Cubemap)cubemap);
+					materials[j].SetTexture("_Cube", cubemap);
 				}
 			}
 		}

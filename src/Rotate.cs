@@ -7,7 +7,7 @@ public class Rotate : MonoBehaviour {
 
 	public virtual void Start() {
 		// A random starting offset, up to one second of rotation, keeps instances out of step.
-		transform.Rotate(speed * UnityEngine.Random.Range((float)0, 1f));
+		transform.Rotate(speed * UnityEngine.Random.Range(0f, 1f));
 	}
 
 	public virtual void Update() {

@@ -17,12 +17,12 @@ public class ScreenshotTakerPro : MonoBehaviour {
 				width = UnityEngine.Screen.width;
 				height = UnityEngine.Screen.height;
 			}
-			Camera[] cameras = (object)((Camera[])UnityEngine.Object.FindObjectsOfType(typeof(Camera))) as Camera[];
+			Camera[] cameras = (Camera[])UnityEngine.Object.FindObjectsOfType(typeof(Camera));
 			int n = 1;
 			UnityScript.Lang.Array _cameras = (UnityScript.Lang.Array)cameras;
 			// Moves cameras whose depth is at most that of the current first one to the front.
 			for (int i = 0; i < _cameras.length; i++) {
-				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", (object)UnityRuntimeServices.GetProperty(_cameras[i], "depth"), (object)UnityRuntimeServices.GetProperty(_cameras[0], "depth")))) {
+				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(_cameras[i], "depth"), UnityRuntimeServices.GetProperty(_cameras[0], "depth")))) {
 					_cameras.Unshift(_cameras[i]);
 					_cameras.RemoveAt(i + 1);
 				}

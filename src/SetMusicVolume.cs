@@ -7,13 +7,13 @@ public class SetMusicVolume : MonoBehaviour {
 
 	public virtual void Awake() {
 		// Scales the inspector volume by the saved music volume, default 1.
-		audio.volume = audio.volume * PlayerPrefs.GetFloat("_audioMusic", (float)1);
+		audio.volume = audio.volume * PlayerPrefs.GetFloat("_audioMusic", 1f);
 		// Radio without effects plays flat: no panning, no filters.
 		if (radio && !GameSettings.audioRadioEffects) {
-			audio.panLevel = (float)0;
+			audio.panLevel = 0f;
 			audio.bypassEffects = true;
-			audio.minDistance = (float)100;
-			audio.maxDistance = (float)101;
+			audio.minDistance = 100f;
+			audio.maxDistance = 101f;
 		}
 	}
 }

@@ -8,13 +8,13 @@ public class SettingsSetter : MonoBehaviour {
 	public virtual void Start() {
 		if (enableRealTimeShadow) {
 			// Preset 3 gives 99 units. Destroying this object turns shadows fully off.
-			QualitySettings.shadowDistance = (float)(GameSettings.gfxPreset * 33);
+			QualitySettings.shadowDistance = GameSettings.gfxPreset * 33;
 		}
 	}
 
 	public virtual void OnDestroy() {
 		if (enableRealTimeShadow) {
-			QualitySettings.shadowDistance = (float)0;
+			QualitySettings.shadowDistance = 0f;
 		}
 	}
 }

@@ -11,7 +11,7 @@ public class ShakeObject : MonoBehaviour {
 
 	public virtual void Update() {
 		// Scaling by (1,1,1) leaves the noise unchanged.
-		Vector3 shake = Vector3.Scale(HelpClass.Noise(0.5f), new Vector3((float)1, (float)1, (float)1));
+		Vector3 shake = Vector3.Scale(HelpClass.Noise(0.5f), new Vector3(1f, 1f, 1f));
 		Vector3 nextRot = lastRot;
 		nextRot.x += shake.x;
 		nextRot.y += shake.y;
