@@ -96,7 +96,7 @@ public class RealReflection : MonoBehaviour {
 		if (oneFacePerFrame) {
 			// Frame 7 renders face 1 (mask 2), so the whole cube refreshes every 6 frames.
 			int faceToRender = Time.frameCount % 6;
-			int faceMask = 1 << (faceToRender & 31);
+			int faceMask = 1 << faceToRender;
 			UpdateCubemap(faceMask);
 		} else {
 			UpdateCubemap(63);
@@ -111,7 +111,7 @@ public class RealReflection : MonoBehaviour {
 			go.transform.rotation = Quaternion.identity;
 			cam = go.camera;
 			// never render the object reflecting itself
-			cam.cullingMask = ~(1 << (gameObject.layer & 31) | 1 << 11 | 1 << 14 | 1 << 21 | 1 << 16 | 1 << 17 | 1 << 23 | 1 << 26);
+			cam.cullingMask = ~(1 << gameObject.layer | 1 << 11 | 1 << 14 | 1 << 21 | 1 << 16 | 1 << 17 | 1 << 23 | 1 << 26);
 			cam.farClipPlane = 50;
 			cam.clearFlags = UnityEngine.Camera.main.clearFlags;
 			cam.backgroundColor = UnityEngine.Camera.main.backgroundColor;

@@ -28,20 +28,17 @@ public class ScreenshotTakerPro : MonoBehaviour {
 				}
 			}
 			cameras = (Camera[])_cameras.ToBuiltin(typeof(Camera));
-			Camera[] cameras1;
-			int j = 0;
-			for (int J = (cameras1 = cameras).Length; j < J; j++) {
+			for (int j = 0; j < cameras.Length; j++) {
 				RenderTexture rt = null;
-				RenderTexture ownTexture = cameras1[j].targetTexture;
+				RenderTexture ownTexture = cameras[j].targetTexture;
 				if (_16x9) {
 					// RGB565 with a 24-bit depth buffer; it is detached and destroyed after
 					// reading.
 					rt = new RenderTexture(width, height, 24, RenderTextureFormat.RGB565);
-					cameras1[j].targetTexture = rt;
-					cameras1[j].Render();
+					cameras[j].targetTexture = rt;
+					cameras[j].Render();
 				}
-				Texture2D screenShot = null;
-				screenShot = new Texture2D(width, height, TextureFormat.RGB24, false);
+				Texture2D screenShot = new Texture2D(width, height, TextureFormat.RGB24, false);
 				if (_16x9) {
 					RenderTexture.active = rt;
 				}
@@ -51,7 +48,7 @@ public class ScreenshotTakerPro : MonoBehaviour {
 				if (_16x9) {
 					RenderTexture.active = null;
 				}
-				cameras1[j].targetTexture = ownTexture;
+				cameras[j].targetTexture = ownTexture;
 				if (_16x9) {
 					UnityEngine.Object.Destroy(rt);
 				}
