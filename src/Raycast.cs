@@ -166,12 +166,12 @@ public class Raycast : MonoBehaviour {
 				MountObject mo = (MountObject)hit.collider.gameObject.GetComponent(typeof(MountObject));
 				if (mo) {
 					mo.mouseOver = true;
-				}
-				if (mo && mo.canBeUnmount) {
-					GameScript.Get().FocusedOnMount(true);
-				}
-				if (mo && UnityEngine.Input.GetMouseButton(0)) {
-					mo.Action();
+					if (mo.canBeUnmount) {
+						GameScript.Get().FocusedOnMount(true);
+					}
+					if (UnityEngine.Input.GetMouseButton(0)) {
+						mo.Action();
+					}
 				}
 			} else {
 				GameScript.Get().FocusedOnMount(false);
